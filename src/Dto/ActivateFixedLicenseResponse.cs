@@ -1,0 +1,7 @@
+namespace Eltador.License.Dto
+{
+    public class ActivateFixedLicenseResponse
+    {
+        public LicenseStatus LicenseStatus { get; set; }
+    }
+}

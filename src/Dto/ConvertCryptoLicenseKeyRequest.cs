@@ -1,0 +1,7 @@
+namespace Eltador.License.Dto
+{
+    public class ConvertCryptoLicenseKeyRequest
+    {
+        public string LicenseKey { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Eltador.License.Dto
+{
+    public enum LicenseFeatureSet
+    {
+        Undefined,
+        Empty,
+        Trial,
+        Full
+    }
+}

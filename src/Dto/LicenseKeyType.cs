@@ -1,0 +1,11 @@
+namespace Eltador.License.Dto
+{
+    public enum LicenseKeyType
+    {
+        Unknown,
+        LicenseKey,
+        SessionKey,
+        OfflineKey,
+        GracePeriodToken
+    }
+}

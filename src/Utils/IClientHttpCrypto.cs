@@ -1,0 +1,7 @@
+namespace Eltador.License.Utils
+{
+    public interface IClientHttpCrypto
+    {
+        bool ValidateSignature(byte[] bytesToValidate, string signature);
+    }
+}
