@@ -1,0 +1,11 @@
+namespace Eltador.License.Dto
+{
+    public class ActivateFixedLicenseRequest
+    {
+        public string LicenseKey { get; set; }
+
+        public byte[] Fingerprint { get; set; }
+
+        public LicenseClientMetadata Metadata { get; set; }
+    }
+}

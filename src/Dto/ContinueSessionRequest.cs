@@ -1,0 +1,7 @@
+namespace Eltador.License.Dto
+{
+    public class ContinueSessionRequest
+    {
+        public string SessionKey { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Eltador.License.Dto
+{
+    public class EndSessionRequest
+    {
+        public string SessionKey { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Eltador.WebServices
+{
+    public class ApiClientOptions
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Eltador.WebServices
+{
+    public interface IWebServiceEndpoint
+    {
+        Uri BaseAddress { get; }
+    }
+}
