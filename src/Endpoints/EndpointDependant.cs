@@ -1,3 +1,5 @@
+using System;
+
 namespace Eltador.Endpoints
 {
     public class EndpointDependant<T>
@@ -7,5 +9,16 @@ namespace Eltador.Endpoints
         public T Sandbox { get; set; }
 
         public T Local { get; set; }
+
+        public T Get(EndpointType endpointType)
+        {
+            return endpointType switch
+            {
+                EndpointType.Production => Production,
+                EndpointType.Sandbox => Sandbox,
+                EndpointType.Local => Local,
+                _ => throw new ArgumentOutOfRangeException(nameof(endpointType))
+            };
+        }
     }
 }

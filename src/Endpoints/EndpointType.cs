@@ -1,0 +1,9 @@
+namespace Eltador.Endpoints
+{
+    public enum EndpointType
+    {
+        Production,
+        Sandbox,
+        Local
+    }
+}
