@@ -57,12 +57,10 @@ namespace Eltador.License.Client
             return PostAsync<ConvertCryptoLicenseKeyResponse>("ConvertCryptoLicenseKey", request);
         }
 
-        public async Task<string> PingAsync(TimeSpan? timeout = default, CancellationToken cancellationToken = default)
+        public Task<string> PingAsync(TimeSpan? timeout = default, CancellationToken cancellationToken = default)
         {
             var request = new HttpRequestMessage(HttpMethod.Get, new Uri(_endpoint.BaseAddress, "ping"));
-            using var response = await _httpProvider.SendAsync(request, cancellationToken, timeout).ConfigureAwait(false);
-            response.EnsureSuccessStatusCode();
-            return await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+            return SendAsync(request, cancellationToken, timeout);
         }
 
         private async Task<T> PostAsync<T>(string path, object body)
@@ -71,10 +69,16 @@ namespace Eltador.License.Client
             {
                 Content = new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json")
             };
-            using var response = await _httpProvider.SendAsync(request).ConfigureAwait(false);
-            response.EnsureSuccessStatusCode();
-            var json = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+            var json = await SendAsync(request).ConfigureAwait(false);
             return JsonConvert.DeserializeObject<T>(json);
+        }
+
+        private async Task<string> SendAsync(HttpRequestMessage request,
+            CancellationToken cancellationToken = default, TimeSpan? timeout = default)
+        {
+            using var response = await _httpProvider.SendAsync(request, cancellationToken, timeout).ConfigureAwait(false);
+            response.EnsureSuccessStatusCode();
+            return await response.Content.ReadAsStringAsync().ConfigureAwait(false);
         }
     }
 }
